@@ -1,6 +1,6 @@
 using System;
 using Android.Runtime;
-using Android.Text.Html;
+using static Android.Text.Html;
 
 namespace Org.Quaverio.Htmltextview
 {

@@ -1,7 +1,7 @@
 using System;
 using Android.Runtime;
 using Android.Text;
-using Android.Text.Html;
+using static Android.Text.Html;
 using Org.Xml.Sax;
 
 namespace Org.Quaverio.Htmltextview

@@ -1,0 +1,15 @@
+package org.quaverio.htmltextview;
+
+import android.text.style.ClickableSpan;
+
+/** Holds the HTML of one table; what a tap on it does is the app's subclass's. */
+public abstract class ClickableTableSpan extends ClickableSpan {
+    protected String tableHtml;
+
+    /** A fresh copy of this span, for the next table. */
+    public abstract ClickableTableSpan newInstance();
+
+    public void setTableHtml(String tableHtml) {
+        this.tableHtml = tableHtml;
+    }
+}

@@ -1,0 +1,47 @@
+// Stand-in for Mono.Android's Java.Lang.Object, Class and Throwable: C# peers of Java objects.
+using System;
+using System.Reflection;
+using Android.Runtime;
+
+namespace Java.Lang;
+
+[Register("java/lang/Object", DoNotGenerateAcw = true)]
+public class Object : IJavaObject
+{
+    public Object(IntPtr handle, JniHandleOwnership transfer) => SetHandle(handle, transfer);
+
+    public IntPtr Handle { get; private set; }
+    public Class Class => GetObject<Class>(JNIEnv.GetObjectClass(Handle), JniHandleOwnership.TransferLocalRef);
+    protected virtual IntPtr ThresholdClass => IntPtr.Zero;
+    protected virtual Type ThresholdType => typeof(Object);
+
+    protected void SetHandle(IntPtr value, JniHandleOwnership transfer)
+    {
+        if (value != IntPtr.Zero)
+            Handle = JNIEnv.NewGlobalRef(value);
+        if (value != IntPtr.Zero && transfer == JniHandleOwnership.TransferLocalRef)
+            JNIEnv.DeleteLocalRef(value);
+    }
+
+    public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => GetObject<T>(handle, transfer);
+
+    public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => handle == IntPtr.Zero ? null
+        : (T)Activator.CreateInstance(typeof(T), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { handle, transfer }, null);
+
+    internal IntPtr Call(string name, string signature, params JValue[] args) => JNIEnv.Call(36, Handle, name, signature, args);
+    internal int CallInt(string name, string signature, params JValue[] args) => (int)JNIEnv.Call(51, Handle, name, signature, args);
+    internal string CallString(string name) => JNIEnv.GetString(Call(name, "()Ljava/lang/String;"), JniHandleOwnership.TransferLocalRef);
+    public override string ToString() => CallString("toString");
+}
+
+[Register("java/lang/Class", DoNotGenerateAcw = true)]
+public sealed class Class : Object
+{
+    Class(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+
+    public string Name => CallString("getName");
+
+    public static Class FromType(Type type) => GetObject<Class>(JNIEnv.FindClass(JNIEnv.RegisteredName(type)), JniHandleOwnership.TransferGlobalRef);
+}
+
+public class Throwable(string message) : Exception(message);

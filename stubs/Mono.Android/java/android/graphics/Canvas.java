@@ -1,0 +1,6 @@
+// Stand-in for Android's Canvas, with no renderer behind it: it draws nothing.
+package android.graphics;
+
+public class Canvas {
+    public void drawText(String text, int start, int end, float x, float y, Paint paint) {}
+}

@@ -1,0 +1,6 @@
+// Stand-in for Android's Layout.
+package android.text;
+
+public class Layout {
+    public enum Alignment { ALIGN_CENTER }
+}
