@@ -6,21 +6,18 @@ using Org.Xml.Sax;
 
 namespace Android.Content
 {
-    [Register("android/content/Context", DoNotGenerateAcw = true)]
     public class Context(string appDirectory) : Java.Lang.Object(JNIEnv.NewObject("android/content/Context", "(Ljava/lang/String;)V",
         new JValue(JNIEnv.NewString(appDirectory))), JniHandleOwnership.TransferLocalRef); // stand-in only: an app over its folder
 }
 
 namespace Android.Widget
 {
-    [Register("android/widget/TextView", DoNotGenerateAcw = true)]
     public class TextView(Content.Context context) : Java.Lang.Object(JNIEnv.NewObject("android/widget/TextView", "(Landroid/content/Context;)V",
         new JValue(context)), JniHandleOwnership.TransferLocalRef);
 }
 
 namespace Android.Graphics
 {
-    [Register("android/graphics/Rect", DoNotGenerateAcw = true)]
     public class Rect(IntPtr handle, JniHandleOwnership transfer) : Java.Lang.Object(handle, transfer)
     {
         public string ToShortString() => CallString("toShortString");
@@ -29,11 +26,8 @@ namespace Android.Graphics
 
 namespace Android.Graphics.Drawables
 {
-    [Register("android/graphics/drawable/Drawable", DoNotGenerateAcw = true)]
     public class Drawable(IntPtr handle, JniHandleOwnership transfer) : Java.Lang.Object(handle, transfer)
     {
-        public int IntrinsicWidth => CallInt("getIntrinsicWidth", "()I");
-        public int IntrinsicHeight => CallInt("getIntrinsicHeight", "()I");
         public Rect Bounds => GetObject<Rect>(Call("getBounds", "()Landroid/graphics/Rect;"), JniHandleOwnership.TransferLocalRef);
     }
 }
@@ -49,7 +43,6 @@ namespace Android.Text
 
     public interface IEditable : ISpanned { }
 
-    [Register("android/text/SpannableStringBuilder", DoNotGenerateAcw = true)]
     public class SpannableStringBuilder(IntPtr handle, JniHandleOwnership transfer) : Java.Lang.Object(handle, transfer), IEditable
     {
         public Java.Lang.Object[] GetSpans(int start, int end, Java.Lang.Class type) =>
@@ -60,8 +53,6 @@ namespace Android.Text
 
     public static class Html
     {
-        static IntPtr class_ref;
-
         public interface IImageGetter : IJavaObject
         {
             Drawable GetDrawable(string source);
@@ -74,7 +65,7 @@ namespace Android.Text
 
         public static unsafe ISpanned FromHtml(string source, IImageGetter imageGetter, ITagHandler tagHandler)
         {
-            IntPtr kls = JNIEnv.FindClass("android/text/Html", ref class_ref);
+            IntPtr kls = JNIEnv.FindClass("android/text/Html");
             JValue* args = stackalloc[] { new JValue(JNIEnv.NewString(source)), new JValue(imageGetter), new JValue(tagHandler) };
             IntPtr fromHtml = JNIEnv.GetStaticMethodID(kls, "fromHtml", "(Ljava/lang/String;Landroid/text/Html$ImageGetter;Landroid/text/Html$TagHandler;)Landroid/text/Spanned;");
             return Java.Lang.Object.GetObject<SpannableStringBuilder>(JNIEnv.CallStaticObjectMethod(kls, fromHtml, args), JniHandleOwnership.TransferLocalRef);

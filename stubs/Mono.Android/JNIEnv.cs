@@ -14,7 +14,7 @@ public static unsafe class JNIEnv
     static nint vm;
     [ThreadStatic] static nint env;
 
-    // Calls the JNI function at this index of the table; the thread is attached on its first call, the JVM made on the first of all.
+    // The thread is attached on its first call, the JVM made on the first of all.
     static nint Raw(int index, nint a = 0, nint b = 0, nint c = 0, nint d = 0)
     {
         if (env == 0)
@@ -97,29 +97,21 @@ public static unsafe class JNIEnv
     public static IntPtr GetMethodID(IntPtr kls, string name, string signature) => Id(33, kls, name, signature);
     public static IntPtr GetStaticMethodID(IntPtr kls, string name, string signature) => Id(113, kls, name, signature);
 
-    // As on a device: the object is allocated, then its Java constructor run; a C# subclass gets its nearest registered Java class.
+    // As on a device: allocated, then constructed; a C# subclass gets its nearest registered Java class.
     public static IntPtr StartCreateInstance(IntPtr jclass, IntPtr constructorId, JValue* constructorParameters) => J(27, jclass);
-    public static IntPtr StartCreateInstance(IntPtr jclass, IntPtr constructorId, params JValue[] constructorParameters) => J(27, jclass);
+    public static IntPtr StartCreateInstance(IntPtr jclass, IntPtr constructorId) => J(27, jclass);
     public static IntPtr StartCreateInstance(Type type, string jniCtorSignature, JValue* constructorParameters) => J(27, FindClass(RegisteredName(type)));
-    public static IntPtr StartCreateInstance(Type type, string jniCtorSignature, params JValue[] constructorParameters) => J(27, FindClass(RegisteredName(type)));
+    public static IntPtr StartCreateInstance(Type type, string jniCtorSignature) => J(27, FindClass(RegisteredName(type)));
 
     public static void FinishCreateInstance(IntPtr instance, IntPtr jclass, IntPtr constructorId, JValue* constructorParameters) =>
         CallNonvirtualVoidMethod(instance, jclass, constructorId, constructorParameters);
 
-    public static void FinishCreateInstance(IntPtr instance, IntPtr jclass, IntPtr constructorId, params JValue[] constructorParameters)
-    {
-        fixed (JValue* a = constructorParameters)
-            CallNonvirtualVoidMethod(instance, jclass, constructorId, a);
-    }
+    public static void FinishCreateInstance(IntPtr instance, IntPtr jclass, IntPtr constructorId) => CallNonvirtualVoidMethod(instance, jclass, constructorId, null);
 
     public static void FinishCreateInstance(IntPtr instance, string jniCtorSignature, JValue* constructorParameters) =>
         CallNonvirtualVoidMethod(instance, GetObjectClass(instance), GetMethodID(GetObjectClass(instance), "<init>", jniCtorSignature), constructorParameters);
 
-    public static void FinishCreateInstance(IntPtr instance, string jniCtorSignature, params JValue[] constructorParameters)
-    {
-        fixed (JValue* a = constructorParameters)
-            FinishCreateInstance(instance, jniCtorSignature, a);
-    }
+    public static void FinishCreateInstance(IntPtr instance, string jniCtorSignature) => FinishCreateInstance(instance, jniCtorSignature, null);
 
     public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => J(36, jobject, jmethod, (nint)parms);
     public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => J(63, jobject, jmethod, (nint)parms);

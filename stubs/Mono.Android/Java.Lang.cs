@@ -1,6 +1,5 @@
 // Stand-in for Mono.Android's Java.Lang.Object, Class and Throwable: C# peers of Java objects.
 using System;
-using System.Reflection;
 using Android.Runtime;
 
 namespace Java.Lang;
@@ -17,16 +16,15 @@ public class Object : IJavaObject
 
     protected void SetHandle(IntPtr value, JniHandleOwnership transfer)
     {
-        if (value != IntPtr.Zero)
-            Handle = JNIEnv.NewGlobalRef(value);
-        if (value != IntPtr.Zero && transfer == JniHandleOwnership.TransferLocalRef)
+        Handle = value == IntPtr.Zero ? value : JNIEnv.NewGlobalRef(value);
+        if (transfer == JniHandleOwnership.TransferLocalRef)
             JNIEnv.DeleteLocalRef(value);
     }
 
     public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => GetObject<T>(handle, transfer);
 
-    public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => handle == IntPtr.Zero ? null
-        : (T)Activator.CreateInstance(typeof(T), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { handle, transfer }, null);
+    public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject =>
+        handle == IntPtr.Zero ? null : (T)Activator.CreateInstance(typeof(T), handle, transfer);
 
     internal IntPtr Call(string name, string signature, params JValue[] args) => JNIEnv.Call(36, Handle, name, signature, args);
     internal int CallInt(string name, string signature, params JValue[] args) => (int)JNIEnv.Call(51, Handle, name, signature, args);
@@ -34,11 +32,8 @@ public class Object : IJavaObject
     public override string ToString() => CallString("toString");
 }
 
-[Register("java/lang/Class", DoNotGenerateAcw = true)]
-public sealed class Class : Object
+public sealed class Class(IntPtr handle, JniHandleOwnership transfer) : Object(handle, transfer)
 {
-    Class(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-
     public string Name => CallString("getName");
 
     public static Class FromType(Type type) => GetObject<Class>(JNIEnv.FindClass(JNIEnv.RegisteredName(type)), JniHandleOwnership.TransferGlobalRef);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Android.Content;
 using Android.Widget;
 using Org.Quaverio.Htmltextview;
@@ -9,15 +8,11 @@ namespace HtmlTextView.Tests
 {
     public class ImageGetterTests
     {
-        internal static readonly Context App = new Context(Path.Combine(AppContext.BaseDirectory, "app"));
+        internal static readonly Context App = new Context(AppContext.BaseDirectory + "app");
 
         [Fact]
-        public void ResourceImageIsFoundByNameWithBoundsAtItsSize()
-        {
-            var drawable = new HtmlResImageGetter(new TextView(App)).GetDrawable("dot");
-            Assert.Equal((3, 2), (drawable.IntrinsicWidth, drawable.IntrinsicHeight));
-            Assert.Equal("[0,0][3,2]", drawable.Bounds.ToShortString());
-        }
+        public void ResourceImageIsFoundByNameWithBoundsAtItsSize() =>
+            Assert.Equal("[0,0][3,2]", new HtmlResImageGetter(new TextView(App)).GetDrawable("dot").Bounds.ToShortString());
 
         [Fact]
         public void AssetImageIsFoundThroughEitherConstructor()

@@ -15,12 +15,10 @@ public class DrawTableLinkSpan extends ReplacementSpan {
         return span;
     }
 
-    @Override
     public int getSize(Paint paint, CharSequence text, int start, int end, Paint.FontMetricsInt fm) {
         return (int) paint.measureText(tableLinkText, 0, tableLinkText.length());
     }
 
-    @Override
     public void draw(Canvas canvas, CharSequence text, int start, int end, float x, int top, int y, int bottom, Paint paint) {
         canvas.drawText(tableLinkText, 0, tableLinkText.length(), x, y, paint);
     }

@@ -111,8 +111,6 @@ public class HtmlTagHandler implements Html.TagHandler {
                     tableHtml.append(output.subSequence(start, output.length()));
                 }
                 break;
-            default:
-                break;
         }
         if (inTable && !opening) {
             tableHtml.append("</").append(tag).append('>');

@@ -25,7 +25,6 @@ public class Html {
         try {
             XMLReader reader = SAXParserFactory.newInstance().newSAXParser().getXMLReader();
             reader.setContentHandler(new DefaultHandler() {
-                @Override
                 public void startElement(String uri, String localName, String tag, Attributes attributes) {
                     if (tag.equals("br")) {
                         out.append("\n");
@@ -38,12 +37,10 @@ public class Html {
                     }
                 }
 
-                @Override
                 public void endElement(String uri, String localName, String tag) {
                     if (!tag.equals("br") && !tag.equals("img")) tagHandler.handleTag(false, tag, out, reader);
                 }
 
-                @Override
                 public void characters(char[] ch, int start, int length) {
                     out.append(new String(ch, start, length).replaceAll("\\s+", " "));
                 }

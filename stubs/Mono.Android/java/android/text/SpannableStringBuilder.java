@@ -10,22 +10,18 @@ public class SpannableStringBuilder implements Editable {
     private final StringBuilder text = new StringBuilder();
     private final Map<Object, int[]> spans = new LinkedHashMap<>();
 
-    @Override
     public SpannableStringBuilder append(CharSequence s) {
         text.append(s);
         return this;
     }
 
-    @Override
     public void setSpan(Object what, int start, int end, int flags) {
         spans.remove(what);
         spans.put(what, new int[] {start, end});
     }
 
-    @Override
     public void removeSpan(Object what) { spans.remove(what); }
 
-    @Override
     @SuppressWarnings("unchecked")
     public <T> T[] getSpans(int start, int end, Class<T> kind) {
         ArrayList<Object> found = new ArrayList<>();
@@ -36,21 +32,15 @@ public class SpannableStringBuilder implements Editable {
         return found.toArray((T[]) Array.newInstance(kind, 0));
     }
 
-    @Override
     public int getSpanStart(Object tag) { return spans.get(tag)[0]; }
 
-    @Override
     public int getSpanEnd(Object tag) { return spans.get(tag)[1]; }
 
-    @Override
     public int length() { return text.length(); }
 
-    @Override
     public char charAt(int index) { return text.charAt(index); }
 
-    @Override
     public CharSequence subSequence(int start, int end) { return text.subSequence(start, end); }
 
-    @Override
     public String toString() { return text.toString(); }
 }
