@@ -1,4 +1,4 @@
-// Stand-in for the Android.* types of Mono.Android that the binding, its tests and the example call, over android.jar.
+// Stand-in for the Android.* types of Mono.Android that are called here, over android.jar.
 using System;
 using Android.Graphics.Drawables;
 using Android.Runtime;
@@ -7,7 +7,7 @@ using Org.Xml.Sax;
 namespace Android.Content
 {
     public class Context(string appDirectory) : Java.Lang.Object(JNIEnv.NewObject("android/content/Context", "(Ljava/lang/String;)V",
-        new JValue(JNIEnv.NewString(appDirectory))), JniHandleOwnership.TransferLocalRef); // stand-in only: an app over its folder
+        new JValue(JNIEnv.NewString(appDirectory))), JniHandleOwnership.TransferLocalRef);
 }
 
 namespace Android.Widget

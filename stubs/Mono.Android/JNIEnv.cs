@@ -1,5 +1,5 @@
 // Stand-in for Mono.Android's JNIEnv: real JNI into a JVM started in this process, the *.jar files beside the app as class path.
-// Each JNI function is called through one shape: its arguments go in registers, where those that it does not take are ignored.
+// Each JNI function is called through one shape: arguments go in registers, where unused ones are ignored.
 using System;
 using System.IO;
 using System.Linq;
@@ -14,7 +14,6 @@ public static unsafe class JNIEnv
     static nint vm;
     [ThreadStatic] static nint env;
 
-    // The thread is attached on its first call, the JVM made on the first of all.
     static nint Raw(int index, nint a = 0, nint b = 0, nint c = 0, nint d = 0)
     {
         if (env == 0)
@@ -43,7 +42,7 @@ public static unsafe class JNIEnv
                 throw new InvalidOperationException("JNI_CreateJavaVM failed");
     }
 
-    // Raw, then a pending Java exception raised as a .NET one.
+    // Raises a pending Java exception as a .NET one.
     static nint J(int index, nint a = 0, nint b = 0, nint c = 0, nint d = 0)
     {
         nint result = Raw(index, a, b, c, d), thrown = Raw(15);

@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's Java.Lang.Object, Class and Throwable: C# peers of Java objects.
+// Stand-in for Mono.Android's Java.Lang types: C# peers of Java objects.
 using System;
 using Android.Runtime;
 

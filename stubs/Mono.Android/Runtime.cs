@@ -6,8 +6,10 @@ namespace Android.Runtime;
 public enum JniHandleOwnership { DoNotTransfer, TransferLocalRef, TransferGlobalRef }
 
 [AttributeUsage(AttributeTargets.All)]
-public sealed class RegisterAttribute(string name, string signature = null, string connector = null) : Attribute
+public sealed class RegisterAttribute(string name) : Attribute
 {
+    public RegisterAttribute(string name, string signature, string connector) : this(name) { }
+
     public string Name => name;
     public bool DoNotGenerateAcw { get; set; }
 }

@@ -6,7 +6,6 @@ import android.text.style.ClickableSpan;
 public abstract class ClickableTableSpan extends ClickableSpan {
     protected String tableHtml;
 
-    /** A fresh copy of this span, for the next table. */
     public abstract ClickableTableSpan newInstance();
 
     public void setTableHtml(String tableHtml) {

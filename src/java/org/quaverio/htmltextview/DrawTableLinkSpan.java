@@ -8,7 +8,6 @@ import android.text.style.ReplacementSpan;
 public class DrawTableLinkSpan extends ReplacementSpan {
     protected String tableLinkText = "[tap for table]";
 
-    /** A fresh copy of this span, for the next table. */
     public DrawTableLinkSpan newInstance() {
         DrawTableLinkSpan span = new DrawTableLinkSpan();
         span.tableLinkText = tableLinkText;

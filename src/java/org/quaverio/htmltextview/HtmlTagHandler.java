@@ -19,8 +19,7 @@ public class HtmlTagHandler implements Html.TagHandler {
     public static final String LIST_ITEM = "HTML_TEXTVIEW_ESCAPED_LI_TAG";
     public static final String ORDERED_LIST = "HTML_TEXTVIEW_ESCAPED_OL_TAG";
     public static final String UNORDERED_LIST = "HTML_TEXTVIEW_ESCAPED_UL_TAG";
-    /** The margin of each list item; the margins of the items around a nested one add up. */
-    private static final int INDENT = 20;
+    private static final int INDENT = 20; // a nested item is in its parent's margin too
 
     /** The open lists, innermost first: the next number of an ordered list, 0 for an unordered one. */
     private final Deque<Integer> lists = new ArrayDeque<>();

@@ -1,4 +1,4 @@
-// Stand-in for Android's Canvas, with no renderer behind it: it draws nothing.
+// Stand-in for Android's Canvas, no renderer: it draws nothing.
 package android.graphics;
 
 public class Canvas {

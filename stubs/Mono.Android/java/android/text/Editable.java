@@ -1,4 +1,4 @@
-// Stand-in for Android's Editable, with the members of Spannable that it adds to Spanned.
+// Stand-in for Android's Editable, with Spannable's members.
 package android.text;
 
 public interface Editable extends Spanned {

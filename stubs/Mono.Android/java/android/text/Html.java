@@ -1,5 +1,4 @@
-// Stand-in for Android's Html.fromHtml on the JDK's SAX parser (the markup must be well formed):
-// it takes br and img itself and hands every other tag to the TagHandler.
+// Stand-in for Android's Html on the JDK's SAX parser: it takes br and img, the TagHandler all other tags.
 package android.text;
 
 import android.graphics.drawable.Drawable;

@@ -16,13 +16,11 @@ public class SpannableStringBuilder implements Editable {
     }
 
     public void setSpan(Object what, int start, int end, int flags) {
-        spans.remove(what);
         spans.put(what, new int[] {start, end});
     }
 
     public void removeSpan(Object what) { spans.remove(what); }
 
-    @SuppressWarnings("unchecked")
     public <T> T[] getSpans(int start, int end, Class<T> kind) {
         ArrayList<Object> found = new ArrayList<>();
         spans.forEach((span, r) -> {
