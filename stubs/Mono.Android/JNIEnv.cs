@@ -72,8 +72,9 @@ public static unsafe class JNIEnv
 
     internal static nint NewObject(string classname, string signature, params JValue[] args)
     {
+        nint kls = FindClass(classname);
         fixed (JValue* a = args)
-            return J(30, FindClass(classname), GetMethodID(FindClass(classname), "<init>", signature), (nint)a);
+            return J(30, kls, GetMethodID(kls, "<init>", signature), (nint)a);
     }
 
     internal static string RegisteredName(Type type) => type.GetCustomAttribute<RegisterAttribute>(false)?.Name ?? RegisteredName(type.BaseType);
