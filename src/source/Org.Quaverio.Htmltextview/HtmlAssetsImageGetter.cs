@@ -7,7 +7,7 @@ using Android.Widget;
 
 namespace Org.Quaverio.Htmltextview
 {
-    [global::Android.Runtime.Register("org/quaverio/htmltextview/HtmlAssetsImageGetter", DoNotGenerateAcw = true)]
+    [Register("org/quaverio/htmltextview/HtmlAssetsImageGetter", DoNotGenerateAcw = true)]
     public class HtmlAssetsImageGetter : Java.Lang.Object, Html.IImageGetter
     {
         private const string ContextCtorSignature = "(Landroid/content/Context;)V";

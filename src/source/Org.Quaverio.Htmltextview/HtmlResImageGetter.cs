@@ -61,7 +61,7 @@ namespace Org.Quaverio.Htmltextview
 
         static IntPtr n_GetDrawable_Ljava_lang_String_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
         {
-            HtmlResImageGetter self = Java.Lang.Object.GetObject<HtmlResImageGetter>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+            HtmlResImageGetter self = GetObject<HtmlResImageGetter>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
             string source = JNIEnv.GetString(native_p0, JniHandleOwnership.DoNotTransfer);
             return JNIEnv.ToLocalJniHandle(self.GetDrawable(source));
         }
@@ -78,9 +78,9 @@ namespace Org.Quaverio.Htmltextview
                 args[0] = new JValue(native_p0);
                 Android.Graphics.Drawables.Drawable result;
                 if (GetType() == ThresholdType)
-                    result = Java.Lang.Object.GetObject<Android.Graphics.Drawables.Drawable>(JNIEnv.CallObjectMethod(Handle, id_getDrawable_Ljava_lang_String_, args), JniHandleOwnership.TransferLocalRef);
+                    result = GetObject<Android.Graphics.Drawables.Drawable>(JNIEnv.CallObjectMethod(Handle, id_getDrawable_Ljava_lang_String_, args), JniHandleOwnership.TransferLocalRef);
                 else
-                    result = Java.Lang.Object.GetObject<Android.Graphics.Drawables.Drawable>(JNIEnv.CallNonvirtualObjectMethod(Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "getDrawable", "(Ljava/lang/String;)Landroid/graphics/drawable/Drawable;"), args), JniHandleOwnership.TransferLocalRef);
+                    result = GetObject<Android.Graphics.Drawables.Drawable>(JNIEnv.CallNonvirtualObjectMethod(Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "getDrawable", "(Ljava/lang/String;)Landroid/graphics/drawable/Drawable;"), args), JniHandleOwnership.TransferLocalRef);
                 return result;
             }
             finally

@@ -72,10 +72,10 @@ namespace Org.Quaverio.Htmltextview
 
         static void n_HandleTag_ZLjava_lang_String_Landroid_text_Editable_Lorg_xml_sax_XMLReader_(IntPtr jnienv, IntPtr native__this, bool p0, IntPtr native_p1, IntPtr native_p2, IntPtr native_p3)
         {
-            HtmlTagHandler self = Java.Lang.Object.GetObject<HtmlTagHandler>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+            HtmlTagHandler self = GetObject<HtmlTagHandler>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
             string tag = JNIEnv.GetString(native_p1, JniHandleOwnership.DoNotTransfer);
-            IEditable output = Java.Lang.Object.GetObject<IEditable>(native_p2, JniHandleOwnership.DoNotTransfer);
-            IXMLReader reader = Java.Lang.Object.GetObject<IXMLReader>(native_p3, JniHandleOwnership.DoNotTransfer);
+            IEditable output = GetObject<IEditable>(native_p2, JniHandleOwnership.DoNotTransfer);
+            IXMLReader reader = GetObject<IXMLReader>(native_p3, JniHandleOwnership.DoNotTransfer);
             self.HandleTag(p0, tag, output, reader);
         }
 
@@ -114,8 +114,8 @@ namespace Org.Quaverio.Htmltextview
 
         static void n_SetClickableTableSpan_Lorg_quaverio_htmltextview_ClickableTableSpan_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
         {
-            HtmlTagHandler self = Java.Lang.Object.GetObject<HtmlTagHandler>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-            ClickableTableSpan span = Java.Lang.Object.GetObject<ClickableTableSpan>(native_p0, JniHandleOwnership.DoNotTransfer);
+            HtmlTagHandler self = GetObject<HtmlTagHandler>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+            ClickableTableSpan span = GetObject<ClickableTableSpan>(native_p0, JniHandleOwnership.DoNotTransfer);
             self.SetClickableTableSpan(span);
         }
 
@@ -143,8 +143,8 @@ namespace Org.Quaverio.Htmltextview
 
         static void n_SetDrawTableLinkSpan_Lorg_quaverio_htmltextview_DrawTableLinkSpan_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
         {
-            HtmlTagHandler self = Java.Lang.Object.GetObject<HtmlTagHandler>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-            DrawTableLinkSpan span = Java.Lang.Object.GetObject<DrawTableLinkSpan>(native_p0, JniHandleOwnership.DoNotTransfer);
+            HtmlTagHandler self = GetObject<HtmlTagHandler>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+            DrawTableLinkSpan span = GetObject<DrawTableLinkSpan>(native_p0, JniHandleOwnership.DoNotTransfer);
             self.SetDrawTableLinkSpan(span);
         }
 
