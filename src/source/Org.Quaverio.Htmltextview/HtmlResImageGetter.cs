@@ -76,12 +76,9 @@ namespace Org.Quaverio.Htmltextview
             {
                 JValue* args = stackalloc JValue[1];
                 args[0] = new JValue(native_p0);
-                Android.Graphics.Drawables.Drawable result;
                 if (GetType() == ThresholdType)
-                    result = GetObject<Android.Graphics.Drawables.Drawable>(JNIEnv.CallObjectMethod(Handle, id_getDrawable_Ljava_lang_String_, args), JniHandleOwnership.TransferLocalRef);
-                else
-                    result = GetObject<Android.Graphics.Drawables.Drawable>(JNIEnv.CallNonvirtualObjectMethod(Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "getDrawable", "(Ljava/lang/String;)Landroid/graphics/drawable/Drawable;"), args), JniHandleOwnership.TransferLocalRef);
-                return result;
+                    return GetObject<Android.Graphics.Drawables.Drawable>(JNIEnv.CallObjectMethod(Handle, id_getDrawable_Ljava_lang_String_, args), JniHandleOwnership.TransferLocalRef);
+                return GetObject<Android.Graphics.Drawables.Drawable>(JNIEnv.CallNonvirtualObjectMethod(Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "getDrawable", "(Ljava/lang/String;)Landroid/graphics/drawable/Drawable;"), args), JniHandleOwnership.TransferLocalRef);
             }
             finally
             {
