@@ -32,13 +32,13 @@ namespace Org.Quaverio.Htmltextview
         }
 
         [Register(".ctor", "(Landroid/widget/TextView;)V", "")]
-        public unsafe HtmlResImageGetter(Android.Widget.TextView p0) : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+        public unsafe HtmlResImageGetter(Android.Widget.TextView view) : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
         {
             if (Handle != IntPtr.Zero)
                 return;
 
             JValue* args = stackalloc JValue[1];
-            args[0] = new JValue(p0);
+            args[0] = new JValue(view);
             if (GetType() != typeof(HtmlResImageGetter))
             {
                 SetHandle(JNIEnv.StartCreateInstance(GetType(), "(Landroid/widget/TextView;)V", args), JniHandleOwnership.TransferLocalRef);
@@ -59,30 +59,30 @@ namespace Org.Quaverio.Htmltextview
             return cb_getDrawable_Ljava_lang_String_;
         }
 
-        static IntPtr n_GetDrawable_Ljava_lang_String_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+        static IntPtr n_GetDrawable_Ljava_lang_String_(IntPtr jnienv, IntPtr native__this, IntPtr native_source)
         {
             HtmlResImageGetter self = GetObject<HtmlResImageGetter>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-            string source = JNIEnv.GetString(native_p0, JniHandleOwnership.DoNotTransfer);
+            string source = JNIEnv.GetString(native_source, JniHandleOwnership.DoNotTransfer);
             return JNIEnv.ToLocalJniHandle(self.GetDrawable(source));
         }
 
         [Register("getDrawable", "(Ljava/lang/String;)Landroid/graphics/drawable/Drawable;", "GetGetDrawable_Ljava_lang_String_Handler")]
-        public virtual unsafe Android.Graphics.Drawables.Drawable GetDrawable(string p0)
+        public virtual unsafe Android.Graphics.Drawables.Drawable GetDrawable(string source)
         {
             if (id_getDrawable_Ljava_lang_String_ == IntPtr.Zero)
                 id_getDrawable_Ljava_lang_String_ = JNIEnv.GetMethodID(class_ref, "getDrawable", "(Ljava/lang/String;)Landroid/graphics/drawable/Drawable;");
-            IntPtr native_p0 = JNIEnv.NewString(p0);
+            IntPtr native_source = JNIEnv.NewString(source);
             try
             {
                 JValue* args = stackalloc JValue[1];
-                args[0] = new JValue(native_p0);
+                args[0] = new JValue(native_source);
                 if (GetType() == ThresholdType)
                     return GetObject<Android.Graphics.Drawables.Drawable>(JNIEnv.CallObjectMethod(Handle, id_getDrawable_Ljava_lang_String_, args), JniHandleOwnership.TransferLocalRef);
                 return GetObject<Android.Graphics.Drawables.Drawable>(JNIEnv.CallNonvirtualObjectMethod(Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "getDrawable", "(Ljava/lang/String;)Landroid/graphics/drawable/Drawable;"), args), JniHandleOwnership.TransferLocalRef);
             }
             finally
             {
-                JNIEnv.DeleteLocalRef(native_p0);
+                JNIEnv.DeleteLocalRef(native_source);
             }
         }
     }

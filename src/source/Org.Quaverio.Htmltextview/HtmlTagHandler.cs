@@ -70,28 +70,28 @@ namespace Org.Quaverio.Htmltextview
             return cb_handleTag_ZLjava_lang_String_Landroid_text_Editable_Lorg_xml_sax_XMLReader_;
         }
 
-        static void n_HandleTag_ZLjava_lang_String_Landroid_text_Editable_Lorg_xml_sax_XMLReader_(IntPtr jnienv, IntPtr native__this, bool p0, IntPtr native_p1, IntPtr native_p2, IntPtr native_p3)
+        static void n_HandleTag_ZLjava_lang_String_Landroid_text_Editable_Lorg_xml_sax_XMLReader_(IntPtr jnienv, IntPtr native__this, bool opening, IntPtr native_tag, IntPtr native_output, IntPtr native_reader)
         {
             HtmlTagHandler self = GetObject<HtmlTagHandler>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-            string tag = JNIEnv.GetString(native_p1, JniHandleOwnership.DoNotTransfer);
-            IEditable output = GetObject<IEditable>(native_p2, JniHandleOwnership.DoNotTransfer);
-            IXMLReader reader = GetObject<IXMLReader>(native_p3, JniHandleOwnership.DoNotTransfer);
-            self.HandleTag(p0, tag, output, reader);
+            string tag = JNIEnv.GetString(native_tag, JniHandleOwnership.DoNotTransfer);
+            IEditable output = GetObject<IEditable>(native_output, JniHandleOwnership.DoNotTransfer);
+            IXMLReader reader = GetObject<IXMLReader>(native_reader, JniHandleOwnership.DoNotTransfer);
+            self.HandleTag(opening, tag, output, reader);
         }
 
         [Register("handleTag", "(ZLjava/lang/String;Landroid/text/Editable;Lorg/xml/sax/XMLReader;)V", "GetHandleTag_ZLjava_lang_String_Landroid_text_Editable_Lorg_xml_sax_XMLReader_Handler")]
-        public virtual unsafe void HandleTag(bool p0, string p1, IEditable p2, IXMLReader p3)
+        public virtual unsafe void HandleTag(bool opening, string tag, IEditable output, IXMLReader reader)
         {
             if (id_handleTag_ZLjava_lang_String_Landroid_text_Editable_Lorg_xml_sax_XMLReader_ == IntPtr.Zero)
                 id_handleTag_ZLjava_lang_String_Landroid_text_Editable_Lorg_xml_sax_XMLReader_ = JNIEnv.GetMethodID(class_ref, "handleTag", "(ZLjava/lang/String;Landroid/text/Editable;Lorg/xml/sax/XMLReader;)V");
-            IntPtr native_p1 = JNIEnv.NewString(p1);
+            IntPtr native_tag = JNIEnv.NewString(tag);
             try
             {
                 JValue* args = stackalloc JValue[4];
-                args[0] = new JValue(p0);
-                args[1] = new JValue(native_p1);
-                args[2] = new JValue(p2);
-                args[3] = new JValue(p3);
+                args[0] = new JValue(opening);
+                args[1] = new JValue(native_tag);
+                args[2] = new JValue(output);
+                args[3] = new JValue(reader);
                 if (GetType() == ThresholdType)
                 {
                     JNIEnv.CallVoidMethod(Handle, id_handleTag_ZLjava_lang_String_Landroid_text_Editable_Lorg_xml_sax_XMLReader_, args);
@@ -101,7 +101,7 @@ namespace Org.Quaverio.Htmltextview
             }
             finally
             {
-                JNIEnv.DeleteLocalRef(native_p1);
+                JNIEnv.DeleteLocalRef(native_tag);
             }
         }
 
@@ -112,20 +112,20 @@ namespace Org.Quaverio.Htmltextview
             return cb_setClickableTableSpan_Lorg_quaverio_htmltextview_ClickableTableSpan_;
         }
 
-        static void n_SetClickableTableSpan_Lorg_quaverio_htmltextview_ClickableTableSpan_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+        static void n_SetClickableTableSpan_Lorg_quaverio_htmltextview_ClickableTableSpan_(IntPtr jnienv, IntPtr native__this, IntPtr native_span)
         {
             HtmlTagHandler self = GetObject<HtmlTagHandler>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-            ClickableTableSpan span = GetObject<ClickableTableSpan>(native_p0, JniHandleOwnership.DoNotTransfer);
+            ClickableTableSpan span = GetObject<ClickableTableSpan>(native_span, JniHandleOwnership.DoNotTransfer);
             self.SetClickableTableSpan(span);
         }
 
         [Register("setClickableTableSpan", "(Lorg/quaverio/htmltextview/ClickableTableSpan;)V", "GetSetClickableTableSpan_Lorg_quaverio_htmltextview_ClickableTableSpan_Handler")]
-        public virtual unsafe void SetClickableTableSpan(ClickableTableSpan p0)
+        public virtual unsafe void SetClickableTableSpan(ClickableTableSpan span)
         {
             if (id_setClickableTableSpan_Lorg_quaverio_htmltextview_ClickableTableSpan_ == IntPtr.Zero)
                 id_setClickableTableSpan_Lorg_quaverio_htmltextview_ClickableTableSpan_ = JNIEnv.GetMethodID(class_ref, "setClickableTableSpan", "(Lorg/quaverio/htmltextview/ClickableTableSpan;)V");
             JValue* args = stackalloc JValue[1];
-            args[0] = new JValue(p0);
+            args[0] = new JValue(span);
             if (GetType() == ThresholdType)
             {
                 JNIEnv.CallVoidMethod(Handle, id_setClickableTableSpan_Lorg_quaverio_htmltextview_ClickableTableSpan_, args);
@@ -141,20 +141,20 @@ namespace Org.Quaverio.Htmltextview
             return cb_setDrawTableLinkSpan_Lorg_quaverio_htmltextview_DrawTableLinkSpan_;
         }
 
-        static void n_SetDrawTableLinkSpan_Lorg_quaverio_htmltextview_DrawTableLinkSpan_(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+        static void n_SetDrawTableLinkSpan_Lorg_quaverio_htmltextview_DrawTableLinkSpan_(IntPtr jnienv, IntPtr native__this, IntPtr native_span)
         {
             HtmlTagHandler self = GetObject<HtmlTagHandler>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-            DrawTableLinkSpan span = GetObject<DrawTableLinkSpan>(native_p0, JniHandleOwnership.DoNotTransfer);
+            DrawTableLinkSpan span = GetObject<DrawTableLinkSpan>(native_span, JniHandleOwnership.DoNotTransfer);
             self.SetDrawTableLinkSpan(span);
         }
 
         [Register("setDrawTableLinkSpan", "(Lorg/quaverio/htmltextview/DrawTableLinkSpan;)V", "GetSetDrawTableLinkSpan_Lorg_quaverio_htmltextview_DrawTableLinkSpan_Handler")]
-        public virtual unsafe void SetDrawTableLinkSpan(DrawTableLinkSpan p0)
+        public virtual unsafe void SetDrawTableLinkSpan(DrawTableLinkSpan span)
         {
             if (id_setDrawTableLinkSpan_Lorg_quaverio_htmltextview_DrawTableLinkSpan_ == IntPtr.Zero)
                 id_setDrawTableLinkSpan_Lorg_quaverio_htmltextview_DrawTableLinkSpan_ = JNIEnv.GetMethodID(class_ref, "setDrawTableLinkSpan", "(Lorg/quaverio/htmltextview/DrawTableLinkSpan;)V");
             JValue* args = stackalloc JValue[1];
-            args[0] = new JValue(p0);
+            args[0] = new JValue(span);
             if (GetType() == ThresholdType)
             {
                 JNIEnv.CallVoidMethod(Handle, id_setDrawTableLinkSpan_Lorg_quaverio_htmltextview_DrawTableLinkSpan_, args);
